@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using Random = UnityEngine.Random;
 
 [Serializable]
 public class BubbleEmitter : MonoBehaviour {

@@ -44,7 +44,14 @@ public class ControlsUI: MonoBehaviour {
     }
 
     public void OnGUI() {
-
+        // Each player's fighter gets the force of that player's saved control type.
+        foreach (Stickman stickman in Stickman.collection)
+            if (stickman.type.Equals("Player")) {
+                int playerNum = int.Parse(stickman.name.Substring(6));
+                int ctrlType = Sys.LoadInt("ctrlTypeP" + playerNum);
+                Vector2 force = ctrlType == 1 ? UpdateSecondTypeControl(playerNum) : ctrlType == 2 ? UpdateThirdTypeControl(playerNum) : UpdateFirstTypeControl(playerNum);
+                stickman.head.GetComponent<Rigidbody2D>().AddForce(force);
+            }
     }
 
     public Vector2 UpdateFirstTypeControl(int playerNum) {
@@ -74,11 +81,11 @@ public class ControlsUI: MonoBehaviour {
             }
 
 			if(playerNum == 2){
-				// Player 2 claims touches in the upper half; unlike player 1, the current position
-				// is not reset on Began, so the previous one may linger for a frame.
+				// Player 2 claims touches in the upper half.
 				if (touchPos.y < (Screen.height / 2) && touch.phase == TouchPhase.Began && touchID[1] < 0) {
 					touchStartPos[1] = touchPos;
 					touchID[1] = touch.fingerId;
+					touchCurrentPos[1] = touchPos;
 				}
 				if(touch.fingerId == touchID[1] && (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary)){
 					touchCurrentPos[1] = touchPos;

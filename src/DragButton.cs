@@ -21,8 +21,7 @@ public class DragButton : MonoBehaviour {
 	private int colliderType; // 0 - CircleCollider, 1 - BoxCollider
 	
 	public void Update () {
-		// cam is never assigned in the shown code; ScreenToWorldPoint on it needs a camera set
-		// first.
+		cam = Camera.main;
 		mousePoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0.0f);
 		globalWorldPoint = cam.ScreenToWorldPoint(mousePoint);
 		

@@ -143,11 +143,11 @@ public class UFOTeleport : MonoBehaviour {
 		
 		foreach (Transform t in player)
 			if (t.GetComponent<Rigidbody2D>()) {
-				t.GetComponent<Rigidbody2D>().position = pos + (headPosition - (Vector2)t.position);
+				t.GetComponent<Rigidbody2D>().position = pos + ((Vector2)t.position - headPosition);
 				t.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 			}
 			else {
-				t.transform.position = pos + (headPosition - (Vector2)t.position);
+				t.transform.position = pos + ((Vector2)t.position - headPosition);
 			}
 	}
 }

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class GravityStoryLevel_1 : MonoBehaviour {
+	public static float g;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class HealthRegenerator : MonoBehaviour {
+	public Stickman stickman;
+	public Transform regenPoint;
+}
