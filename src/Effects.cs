@@ -31,7 +31,7 @@ public class Effects : MonoBehaviour {
 			Rigidbody2D body = coll.GetComponent<Rigidbody2D>();
 			if (body) {
 				Vector2 offset = body.position - position;
-				body.AddForce(offset.normalized * force * time * (1 - offset.magnitude / radius), ForceMode2D.Impulse);
+				body.AddForce(offset.normalized * force * time * Mathf.Max(0, 1 - offset.magnitude / radius), ForceMode2D.Impulse);
 			}
 		}
 	}
