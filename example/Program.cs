@@ -19,8 +19,9 @@ public static class Program {
 		Click("1 Player", 360, 438.4f);
 		Click("Matrix", 360, 336);
 		Click("1 enemy", 168, 464);
+		LoadParameters parameters = GameObject.Find("Helper").GetComponent<LoadParameters>();
 		Click("Easy", 360, 540.8f);
-		Console.WriteLine($"chosen: level {Globals.levelNum}, gameMode {Globals.gameMode}, difficulty {Data().difficulty}, bots {Data().botsNum}");
+		Console.WriteLine($"chosen: level {Globals.levelNum}, gameMode {Globals.gameMode}, difficulty {parameters.difficulty}, bots {parameters.botsNum}");
 
 		Stickman player = GameObject.Find("Player1").GetComponent<Stickman>();
 		Stickman bot = GameObject.Find("Bot1").GetComponent<Stickman>();
@@ -40,8 +41,6 @@ public static class Program {
 			}
 		}
 	}
-
-	static LoadParameters Data() => GameObject.Find("Helper").GetComponent<LoadParameters>();
 
 	static void Click(string label, float x, float y) {
 		Console.WriteLine("click " + label);

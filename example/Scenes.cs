@@ -11,7 +11,7 @@ public static class Scenes {
 	public static void Menu() {
 		GameObject helper = new GameObject("Helper");
 		helper.AddComponent<LoadParameters>();
-		helper.AddComponent<RateInit>();
+		new GameObject("RateCounter").AddComponent<RateInit>();
 		GameObject controller = new GameObject("GameController");
 		controller.AddComponent<FirstStart>();
 		controller.AddComponent<Settings>();

@@ -375,7 +375,7 @@ namespace UnityEngine {
 
 		/// <summary>Delivers one contact between two colliders, as the physics engine would.</summary>
 		public static void Contact(Collider2D a, Collider2D b, bool stay = false) {
-			if (Physics2D.GetIgnoreCollision(a, b) || Physics2D.GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) return;
+			if (!Live(a) || !Live(b) || Physics2D.GetIgnoreCollision(a, b) || Physics2D.GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer)) return;
 			string kind = a.isTrigger || b.isTrigger ? "Trigger" : "Collision";
 			string message = "On" + kind + (stay ? "Stay2D" : "Enter2D");
 			SendTo(a.gameObject, message, kind == "Trigger" ? b : new Collision2D { collider = b });

@@ -75,11 +75,13 @@ public class MenuTests : EngineTest {
 		StringWriter log = Out();
 		Launch(Scenes.Menu);
 		Assert.Contains("[ads] banner shown", log.ToString());
+		LoadParameters p = Param();
 		Click(360, 438.4f); Click(360, 438.4f); // Story, Continue
-		Assert.Equal((10, 3, false), (Host.LastLoadedScene, Globals.gameMode, Param().newGame));
+		Assert.Equal((10, 3, false), (Host.LastLoadedScene, Globals.gameMode, p.newGame));
 		Launch(Scenes.Menu);
+		p = Param();
 		Click(360, 438.4f); Click(360, 336); // Story, New Game
-		Assert.Equal((10, true), (Host.LastLoadedScene, Param().newGame));
+		Assert.Equal((10, true), (Host.LastLoadedScene, p.newGame));
 		Launch(Scenes.Menu);
 		Click(360, 336); Click(360, 336); Click(360, 438.4f); // Duel, 2 Players, Cube
 		Assert.Equal((2, 2), (Host.LastLoadedScene, Globals.gameMode));

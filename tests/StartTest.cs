@@ -12,12 +12,12 @@ public class StartTest : EngineTest {
 		Click(360, 438.4f);   // 1 Player
 		Click(360, 336);      // Matrix
 		Click(232, 464);      // 2 enemies
+		LoadParameters parameters = GameObject.Find("Helper").GetComponent<LoadParameters>();
 		Click(360, 540.8f);   // Easy
 
 		Assert.Equal(1, Host.LastLoadedScene);
 		Assert.Equal(1, Globals.gameMode);
 		Assert.Equal(1, Globals.levelNum);
-		LoadParameters parameters = GameObject.Find("Helper").GetComponent<LoadParameters>();
 		Assert.Equal(2, parameters.botsNum);
 		Assert.Equal(1, parameters.difficulty);
 		Assert.NotNull(GameObject.Find("Player1/Head"));
