@@ -39,7 +39,7 @@ namespace UnityEngine {
 		internal static void Reset() { touches = new Touch[0]; mousePosition = Vector3.zero; held = new bool[3]; wasHeld = new bool[3]; keysDown.Clear(); }
 	}
 
-	public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+	public enum ScaleMode { StretchToFill, ScaleToFit }
 
 	public static class GUI {
 		public static Matrix4x4 matrix = Matrix4x4.identity;

@@ -127,7 +127,6 @@ namespace UnityEngine {
 			}
 		}
 		public Transform root => parentT is null ? this : parentT.root;
-		public int childCount => children.Count;
 		public Transform GetChild(int i) => children[i];
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 

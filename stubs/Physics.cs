@@ -40,7 +40,7 @@ namespace UnityEngine {
 	}
 
 	public struct JointSpring {
-		public float spring, damper, targetPosition;
+		public float spring, damper;
 	}
 
 	public class HingeJoint : Component {
