@@ -18,6 +18,7 @@ public class BarrelExplosive : UnityEngine.MonoBehaviour
 	public virtual void Start()
 	{
 		this.effects = (Effects)UnityEngine.GameObject.Find("GameController").GetComponent(typeof(Effects));
+		this.pos = new UnityEngine.Vector2(this.transform.position.x, this.transform.position.y);
 	}
 	
 	public virtual void FixedUpdate()

@@ -87,6 +87,13 @@ public class EffectsTests : EngineTest {
 		Assert.Equal((false, 0f), Hit(0, 18));            // 18 × 0.83 = 14.94
 		Assert.Equal((true, 0f), Hit(0, 18.2f));
 		Assert.True(Hit(0, 18.2f, "Hammer").Item1);
+		Scene();
+		GameObject still = Obj("Barrel", Body, Box, typeof(BarrelExplosive));
+		still.transform.position = new Vector3(10, 0);   // at rest away from the origin, touching the ground after its first step
+		Steps(1, 0.02f);
+		Host.Contact(still.GetComponent<Collider2D>(), Obj("Ground", Box).GetComponent<Collider2D>());
+		Steps(1);
+		Assert.True(still != null && GameObject.Find("Sound") == null);
 	}
 
 	[Fact]
