@@ -44,13 +44,13 @@ public class BlockAI : UnityEngine.MonoBehaviour
 			}
 			if (this.startRotation != this.currentRotation)
 			{
-				float angle = UnityEngine.Mathf.Lerp(this.currentRotation, this.startRotation, UnityEngine.Time.deltaTime);
+				float angle = UnityEngine.Mathf.LerpAngle(this.currentRotation, this.startRotation, UnityEngine.Time.deltaTime);
 				UnityEngine.Vector3 angles = this.transform.eulerAngles;
 				angles.z = angle;
 				this.transform.eulerAngles = angles;
 			}
 			// Returning stops within 0.1 units and 0.2 degrees of the start.
-			if (UnityEngine.Vector2.Distance(this.startPosition, this.currentPosition) < .1f && UnityEngine.Mathf.Abs(this.currentRotation - this.startRotation) < .2f)
+			if (UnityEngine.Vector2.Distance(this.startPosition, this.currentPosition) < .1f && UnityEngine.Mathf.Abs(UnityEngine.Mathf.DeltaAngle(this.currentRotation, this.startRotation)) < .2f)
 			{
 				this.backFlag = false;
 			}

@@ -111,6 +111,11 @@ namespace UnityEngine {
 		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Cos(float f) => (float)Math.Cos(f);
 		public static float Repeat(float t, float length) => t - Floor(t / length) * length;
+		public static float DeltaAngle(float current, float target) {
+			float delta = Repeat(target - current, 360);
+			return delta > 180 ? delta - 360 : delta;
+		}
+		public static float LerpAngle(float a, float b, float t) => a + DeltaAngle(a, b) * Clamp01(t);
 	}
 
 	public static class Random {

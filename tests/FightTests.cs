@@ -282,6 +282,13 @@ public class FightTests : EngineTest, IDisposable {
 		}
 		Steps(400, 0.1f);
 		Assert.True(((Vector2)block.transform.position).magnitude < 0.1f && block.transform.eulerAngles.z < 0.2f);
+		block.transform.eulerAngles = new Vector3(0, 0, 350);
+		Steps(1, 0.1f);
+		Assert.True(block.transform.eulerAngles.z > 350);   // the short way back, up through 360
+		Steps(400, 0.1f);
+		body.velocity = new Vector2(3, 0);
+		Steps(1, 0.1f);
+		Assert.Equal(3, body.velocity.x);   // back at the start it stops, and a push is left alone
 	}
 
 	[Fact]
