@@ -128,7 +128,8 @@ public class DragButton : MonoBehaviour {
 					pos.y = globalWorldPoint.y - mouseHitOffset.y;
 					transform.position = pos;
 					
-					((AudioSource)GetComponent(typeof(AudioSource))).GetComponent<AudioSource>().Play(); 
+					if (!GetComponent<AudioSource>().isPlaying)
+						((AudioSource)GetComponent(typeof(AudioSource))).GetComponent<AudioSource>().Play(); 
 				} else {
 					Debug.DrawLine(
 						new Vector3(globalWorldPoint.x - mouseHitOffset.x - GetComponent<Renderer>().bounds.size.x/2, globalWorldPoint.y - mouseHitOffset.y, 0),
