@@ -122,11 +122,11 @@ public class AI : UnityEngine.MonoBehaviour
 		// pushes back against the trajectory.
 		if (UnityEngine.Time.time <= this.makePunchTimer + .5f)
 		{
-			this.head.AddForce(Sys.RotateVecor2(this.trajectory, 90 * this.angleSign) * Globals.controlForce);
+			this.head.AddForce(Sys.RotateVector2(this.trajectory, 90 * this.angleSign) * Globals.controlForce);
 		}
 		else
 		{
-			this.head.AddForce(Sys.RotateVecor2(this.trajectory, 180) * Globals.controlForce);
+			this.head.AddForce(Sys.RotateVector2(this.trajectory, 180) * Globals.controlForce);
 		}
 	}
 	

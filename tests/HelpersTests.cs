@@ -33,8 +33,8 @@ public class HelpersTests : EngineTest {
 
 	[Fact]
 	public void MathsHelpers() {
-		Assert.Equal(new Vector2(0, 1), Sys.RotateVecor2(new Vector2(1, 0), 90));
-		Assert.Equal(new Vector2(-1, 0), Sys.RotateVecor2(new Vector2(0, 1), 90));
+		Assert.Equal(new Vector2(0, 1), Sys.RotateVector2(new Vector2(1, 0), 90));
+		Assert.Equal(new Vector2(-1, 0), Sys.RotateVector2(new Vector2(0, 1), 90));
 		Rect r = new Rect(0, 0, 10, 10);
 		Assert.Equal("TTFF", string.Concat(new[] { new Vector2(0, 0), new Vector2(10, 10), new Vector2(10.1f, 5), new Vector2(5, -0.1f) }.Select(p => Sys.POverlap(p, r) ? "T" : "F")));
 		int[] signs = Enumerable.Range(0, 200).Select(i => Sys.RandomSign()).ToArray();
