@@ -45,7 +45,7 @@ public class AI : UnityEngine.MonoBehaviour
 				break;
 			}
 		}
-		this.head = ((Stickman)this.transform.root.GetComponent(typeof(Stickman))).head.GetComponent<UnityEngine.Rigidbody2D>();
+		this.head = this.transform.root.GetComponent<Stickman>().head.GetComponent<UnityEngine.Rigidbody2D>();
 	}
 	
 	public virtual void FixedUpdate()

@@ -31,11 +31,11 @@ public class AnimateAndDestroy : UnityEngine.MonoBehaviour
 			this.spriteNum++;
 			if (this.spriteNum < this.sprites.Length)
 			{
-				((UnityEngine.SpriteRenderer)this.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = this.sprites[this.spriteNum];
+				this.GetComponent<UnityEngine.SpriteRenderer>().sprite = this.sprites[this.spriteNum];
 			}
 			else
 			{
-				((UnityEngine.SpriteRenderer)this.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = null;
+				this.GetComponent<UnityEngine.SpriteRenderer>().sprite = null;
 			}
 			this.timer = UnityEngine.Time.time + this.freq;
 		}

@@ -17,7 +17,7 @@ public class BarrelExplosive : UnityEngine.MonoBehaviour
 	
 	public virtual void Start()
 	{
-		this.effects = (Effects)UnityEngine.GameObject.Find("GameController").GetComponent(typeof(Effects));
+		this.effects = UnityEngine.GameObject.Find("GameController").GetComponent<Effects>();
 		this.pos = new UnityEngine.Vector2(this.transform.position.x, this.transform.position.y);
 	}
 	

@@ -19,13 +19,13 @@ public class BossBotMaxDrag : UnityEngine.MonoBehaviour
 	public virtual void Update()
 	{
 		float drag = 2.5f;
-		if (((Stickman)this.GetComponent(typeof(Stickman))).center.position.x > 242.26f && !this.dragFlag && this.drag != 2)
+		if (this.GetComponent<Stickman>().center.position.x > 242.26f && !this.dragFlag && this.drag != 2)
 		{
 			// (int)2.5 is 2. The != 2 test therefore stops the drag being reapplied every frame.
 			this.drag = (int)drag;
 			this.SetDrag(this.drag);
 		}
-		if (((Stickman)this.GetComponent(typeof(Stickman))).center.position.x < 242.26f && !this.dragFlag && this.drag != 0)
+		if (this.GetComponent<Stickman>().center.position.x < 242.26f && !this.dragFlag && this.drag != 0)
 		{
 			this.drag = 0;
 			this.SetDrag(this.drag);

@@ -42,7 +42,7 @@ public class BossCabin : UnityEngine.MonoBehaviour
 		// Starting at -1, the first crack shows windowCracked[0] and the fourth reaches state 3.
 		// The array needs at least 4 sprites.
 		this.cabinState = -1;
-		this.player = (Stickman)Globals.player1.GetComponent(typeof(Stickman));
+		this.player = Globals.player1.GetComponent<Stickman>();
 	}
 	
 	public virtual void Update()
@@ -133,10 +133,10 @@ public class BossCabin : UnityEngine.MonoBehaviour
 			{
 				this.GetComponent<UnityEngine.AudioSource>().clip = this.breakSnd;
 				UnityEngine.Object.Destroy(this.pilot);
-				UnityEngine.Object.Destroy((UnityEngine.Collider2D)this.GetComponent(typeof(UnityEngine.Collider2D)));
+				UnityEngine.Object.Destroy(this.GetComponent<UnityEngine.Collider2D>());
 				UnityEngine.Object.Destroy(this.transform.root.GetComponent<AI>());
-				((Stickman)this.transform.root.GetComponent(typeof(Stickman))).DeleteFromCollection();
-				UnityEngine.Object.Destroy((Stickman)this.transform.root.GetComponent(typeof(Stickman)));
+				this.transform.root.GetComponent<Stickman>().DeleteFromCollection();
+				UnityEngine.Object.Destroy(this.transform.root.GetComponent<Stickman>());
 				// The wreck goes to layer 13 and the pilot to layer 8. Ignoring 8–13 lets the
 				// pilot spawn inside the wreck.
 				Sys.ChangeLayer(this.transform.root, 13);
@@ -149,7 +149,7 @@ public class BossCabin : UnityEngine.MonoBehaviour
 				this.bossRoboSounds.Delete();
 			}
 			this.GetComponent<UnityEngine.AudioSource>().Play();
-			((UnityEngine.SpriteRenderer)this.GetComponent(typeof(UnityEngine.SpriteRenderer))).sprite = (UnityEngine.Sprite)this.windowCracked[this.cabinState];
+			this.GetComponent<UnityEngine.SpriteRenderer>().sprite = this.windowCracked[this.cabinState];
 			this.crackTimer = UnityEngine.Time.time;
 		}
 	}
@@ -171,7 +171,7 @@ public class BossCabin : UnityEngine.MonoBehaviour
 		robotPosition.y = pos.y;
 		robot.transform.position = robotPosition;
 		Sys.ChangeLayer(robot.transform, 8);
-		stickman = (Stickman)robot.GetComponent(typeof(Stickman));
+		stickman = robot.GetComponent<Stickman>();
 		stickman.life = 1f;
 		stickman.head = UnityEngine.GameObject.Find(robot.name + "/Head");
 		stickman.center = UnityEngine.GameObject.Find(robot.name + "/Center").transform;
@@ -188,11 +188,11 @@ public class BossCabin : UnityEngine.MonoBehaviour
 		go = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Globals.data.healthRegenerator, stickman.center.position, UnityEngine.Quaternion.identity);
 		go.name = "HealthRegenerator";
 		go.transform.parent = stickman.center;
-		((HealthRegenerator)go.GetComponent(typeof(HealthRegenerator))).stickman = stickman;
-		((HealthRegenerator)go.GetComponent(typeof(HealthRegenerator))).regenPoint = UnityEngine.GameObject.Find("HealthRegenPoint").transform;
-		Globals.storyController.bossHealthRegen = (HealthRegenerator)go.GetComponent(typeof(HealthRegenerator));
-		stickmanColor = (StickmanColor)robot.GetComponent(typeof(StickmanColor));
-		stickmanColor.ChangeColor(robot.transform, (UnityEngine.Color)new UnityEngine.Color32(153, 123, 45, 255));
+		go.GetComponent<HealthRegenerator>().stickman = stickman;
+		go.GetComponent<HealthRegenerator>().regenPoint = UnityEngine.GameObject.Find("HealthRegenPoint").transform;
+		Globals.storyController.bossHealthRegen = go.GetComponent<HealthRegenerator>();
+		stickmanColor = robot.GetComponent<StickmanColor>();
+		stickmanColor.ChangeColor(robot.transform, new UnityEngine.Color32(153, 123, 45, 255));
 		return stickman;
 	}
 	

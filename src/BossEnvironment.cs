@@ -15,7 +15,7 @@ public class BossEnvironment : UnityEngine.MonoBehaviour
 	
 	public virtual void Start()
 	{
-		this.haloSprite = (UpdateHalo)this.halo.GetComponent(typeof(UpdateHalo));
+		this.haloSprite = this.halo.GetComponent<UpdateHalo>();
 	}
 	
 	public new virtual void LateUpdate()

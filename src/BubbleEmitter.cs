@@ -7,7 +7,7 @@ public class BubbleEmitter : MonoBehaviour {
 	private float timer;
     private Effects effects;
     public void Start() {
-        effects = (Effects)GameObject.Find("GameController").GetComponent(typeof(Effects));
+        effects = GameObject.Find("GameController").GetComponent<Effects>();
     }
 	
 	public void Update () {

@@ -129,7 +129,7 @@ public class DragButton : MonoBehaviour {
 					transform.position = pos;
 					
 					if (!GetComponent<AudioSource>().isPlaying)
-						((AudioSource)GetComponent(typeof(AudioSource))).GetComponent<AudioSource>().Play(); 
+						GetComponent<AudioSource>().Play();
 				} else {
 					Debug.DrawLine(
 						new Vector3(globalWorldPoint.x - mouseHitOffset.x - GetComponent<Renderer>().bounds.size.x/2, globalWorldPoint.y - mouseHitOffset.y, 0),

@@ -20,7 +20,7 @@ public class GameOver : MonoBehaviour
         startTimeScale = 0.4f;
         fadeTime = 2;
         
-        effects = (Effects)GameObject.Find("GameController").GetComponent(typeof(Effects));
+        effects = GameObject.Find("GameController").GetComponent<Effects>();
         Effects.PlaySound(effects.gong[0], Vector2.zero, 0, 1f, 1f);
     }
 
@@ -37,7 +37,7 @@ public class GameOver : MonoBehaviour
             AdsController.UpdateIterstitial();
 
             // Removes only this component, so Update stops after the game is marked over.
-            Destroy((GameOver)GetComponent(typeof(GameOver)));
+            Destroy(GetComponent<GameOver>());
         }
     }
 }

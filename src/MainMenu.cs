@@ -42,7 +42,7 @@ public class MainMenu : MonoBehaviour
 		menuState = 0;
 
 		// The "Helper" object must exist in the scene, or every later use of parameters fails.
-		parameters = (LoadParameters)GameObject.Find("Helper").GetComponent(typeof(LoadParameters));
+		parameters = GameObject.Find("Helper").GetComponent<LoadParameters>();
 		AdsController.ShowBanner();		
 	}
 	

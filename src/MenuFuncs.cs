@@ -65,7 +65,7 @@ public class MenuFuncs : MonoBehaviour
 
 		Globals.maxPvPLevels = 8;
 
-		parameters = (LoadParameters)GameObject.Find("Helper").GetComponent(typeof(LoadParameters));
+		parameters = GameObject.Find("Helper").GetComponent<LoadParameters>();
 
 		// A stored story progress of 0 means there is no saved game to continue.
 		storyProgress = Sys.LoadInt("StoryLevel");
@@ -93,7 +93,7 @@ public class MenuFuncs : MonoBehaviour
 		}
 		// A rate counter above 2 opens the rate prompt instead of the main screen. The state -999
 		// keeps Escape from navigating while the prompt is shown.
-		if((int)Sys.LoadInt("rateCounter") > 2)
+		if(Sys.LoadInt("rateCounter") > 2)
 		{
 			scrRateApp.SetActive(true);
 			scrMain.SetActive(false);

@@ -11,7 +11,7 @@ public class SetJointPosition : MonoBehaviour{
 		// Keeps the joint on the capsule's vertical axis.
 		Vector3 pos = transform.localPosition; pos.x = 0; transform.localPosition = pos;
 		
-		SpriteRenderer parentSR = (SpriteRenderer)transform.parent.GetComponent(typeof(SpriteRenderer)); //Capsule의 sprite renderer
+		SpriteRenderer parentSR = transform.parent.GetComponent<SpriteRenderer>(); //Capsule의 sprite renderer
 		// Half the height minus half the width is the centre of the top end cap: 4 tall and 1 wide
 		// gives 1.5.
 		float localY = parentSR.sprite.bounds.size.y/2 - parentSR.sprite.bounds.size.x/2;

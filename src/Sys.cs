@@ -85,8 +85,8 @@ public class Sys : MonoBehaviour {
 	
 	public static Vector2 RotateVector2(Vector2 vec, float angle) {
 		Vector2 newVec = new Vector2(
-			vec.x*Mathf.Cos(angle*(float)Mathf.Deg2Rad) - vec.y*Mathf.Sin(angle*(float)Mathf.Deg2Rad),
-			vec.y*Mathf.Cos(angle*(float)Mathf.Deg2Rad) + vec.x*Mathf.Sin(angle*(float)Mathf.Deg2Rad)
+			vec.x*Mathf.Cos(angle*Mathf.Deg2Rad) - vec.y*Mathf.Sin(angle*Mathf.Deg2Rad),
+			vec.y*Mathf.Cos(angle*Mathf.Deg2Rad) + vec.x*Mathf.Sin(angle*Mathf.Deg2Rad)
 		);
 		return newVec;
 	}

@@ -18,7 +18,7 @@ public class UpdateHalo : MonoBehaviour
 	
 	public void Start()
 	{
-		sr = (SpriteRenderer)GetComponent(typeof(SpriteRenderer));
+		sr = GetComponent<SpriteRenderer>();
 		
 		startHaloAlpha = sr.color.a;
 		speed = 2.0f;//общая скорость

@@ -15,7 +15,7 @@ public class UpdateSticker2 : MonoBehaviour{
 		onScreenTime = 0.5f;
 		fadeOutTime = 0.4f;
 
-		sr = (SpriteRenderer)GetComponent(typeof(SpriteRenderer));
+		sr = GetComponent<SpriteRenderer>();
 	}
 
 	public virtual void Update(){

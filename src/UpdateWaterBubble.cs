@@ -17,8 +17,8 @@ public class UpdateWaterBubble : MonoBehaviour{
         if (lifeTime - Time.time < 0.5f){
             // Alpha ramps from 1 to 0 over the last 0.5s: with 0.25s left, t = 0.5.
             float alpha = Mathf.Lerp(0, 1, (lifeTime - Time.time) * 2);
-            Color temp = ((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).color; temp.a = alpha;
-            ((SpriteRenderer)GetComponent(typeof(SpriteRenderer))).color = temp;
+            Color temp = GetComponent<SpriteRenderer>().color; temp.a = alpha;
+            GetComponent<SpriteRenderer>().color = temp;
         }
 
         if (Time.time > lifeTime){

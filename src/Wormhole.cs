@@ -16,9 +16,9 @@ public class Wormhole : MonoBehaviour{
 	public virtual void Start(){
         // Random.Range with ints excludes the max, so the angle is 0 to 358.
         int rot = Random.Range(0, 359); Vector3 euler = wormhole0.localEulerAngles; euler.z = rot; wormhole0.localEulerAngles = euler; //이 웜홀 개체의 회전 각도
-        wormholeSprite0 = (SpriteRenderer)wormhole0.GetComponent(typeof(SpriteRenderer));
-        wormholeSprite1 = (SpriteRenderer)wormhole1.GetComponent(typeof(SpriteRenderer));
-        wormholeSprite2 = (SpriteRenderer)wormhole2.GetComponent(typeof(SpriteRenderer));
+        wormholeSprite0 = wormhole0.GetComponent<SpriteRenderer>();
+        wormholeSprite1 = wormhole1.GetComponent<SpriteRenderer>();
+        wormholeSprite2 = wormhole2.GetComponent<SpriteRenderer>();
         rotationSpeed = -2f; startTime = Time.time; waitTime = 0.6f; fadeTime = 0.2f; startFlag = true; waitFlag = false; endFlag = false; isOpen = false;
         // The int overload picks index 0, 1 or 2 only.
         GetComponent<AudioSource>().clip = Globals.effects.wormholeSnd[Random.Range(0, 3)];

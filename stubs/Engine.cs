@@ -89,7 +89,6 @@ namespace UnityEngine {
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 		public Component[] GetComponentsInChildren(Type type) {
 			var list = new List<Component>();
 			Host.Walk(transform, t => list.AddRange(t.gameObject.components.Where(c => type.IsInstanceOfType(c) && !c.destroyed)));
