@@ -33,7 +33,7 @@ public class BarrelExplosive : UnityEngine.MonoBehaviour
 	
 	public virtual void OnCollisionEnter2D(UnityEngine.Collision2D coll)
 	{
-		bool explode = default(bool);
+		bool explode = false;
 		UnityEngine.Collider2D other = coll.collider;
 		// A hit from Hammer is judged by its parent's body.
 		if (coll.collider.gameObject.name.Equals("Hammer"))

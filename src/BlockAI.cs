@@ -29,7 +29,7 @@ public class BlockAI : UnityEngine.MonoBehaviour
 		this.currentRotation = this.transform.eulerAngles.z;
 		// Wraps the angle into [0,360). For example, 370 becomes 10.
 		this.currentRotation = 360f * ((this.currentRotation / 360f) - UnityEngine.Mathf.Floor(this.currentRotation / 360f));
-		float speed = UnityEngine.Vector2.Distance(UnityEngine.Vector2.zero, this.transform.transform.GetComponent<UnityEngine.Rigidbody2D>().velocity);
+		float speed = UnityEngine.Vector2.Distance(UnityEngine.Vector2.zero, this.transform.GetComponent<UnityEngine.Rigidbody2D>().velocity);
 		if (speed < 1f)
 		{
 			this.backFlag = true;
@@ -40,7 +40,7 @@ public class BlockAI : UnityEngine.MonoBehaviour
 			{
 				// Velocity is the offset times deltaTime. For example, an offset of 2 at 60 fps
 				// gives about 0.033 units/s.
-				this.transform.transform.GetComponent<UnityEngine.Rigidbody2D>().velocity = (this.startPosition - this.currentPosition) * 1f * UnityEngine.Time.deltaTime;
+				this.transform.GetComponent<UnityEngine.Rigidbody2D>().velocity = (this.startPosition - this.currentPosition) * 1f * UnityEngine.Time.deltaTime;
 			}
 			if (this.startRotation != this.currentRotation)
 			{

@@ -181,9 +181,8 @@ public class BossCabin : UnityEngine.MonoBehaviour
 		Globals.storyController.bossBot = stickman;
 		Globals.storyController.bossCollider2.SetActive(false);
 		// The right-bottom frame is moved to x 247.5.
-		float shiftX = 247.5f;
 		UnityEngine.Vector3 framePosition = Globals.storyController.frame_Rt_Bottom.transform.position;
-		framePosition.x = shiftX;
+		framePosition.x = 247.5f;
 		Globals.storyController.frame_Rt_Bottom.transform.position = framePosition;
 		go = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(Globals.data.healthRegenerator, stickman.center.position, UnityEngine.Quaternion.identity);
 		go.name = "HealthRegenerator";

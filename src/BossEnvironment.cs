@@ -23,21 +23,19 @@ public class BossEnvironment : UnityEngine.MonoBehaviour
 		if (UnityEngine.Camera.main.transform.position.x > 218)
 		{
 			// 0.18181819 is 2/11, so orthographicSize 5.5 gives scale 1.
-			float scaleK = 0.18181819f;
-			float min = UnityEngine.Camera.main.orthographicSize * scaleK;
-			float max = min;
+			float scale = UnityEngine.Camera.main.orthographicSize * 0.18181819f;
 			UnityEngine.Vector3 thisScale = this.transform.localScale;
-			thisScale.x = max;
+			thisScale.x = scale;
 			this.transform.localScale = thisScale;
-			UnityEngine.Vector3 thisScale_2 = this.transform.localScale;
-			thisScale_2.y = min;
-			this.transform.localScale = thisScale_2;
+			thisScale = this.transform.localScale;
+			thisScale.y = scale;
+			this.transform.localScale = thisScale;
 			UnityEngine.Vector3 thisLocation = this.transform.position;
 			thisLocation.x = UnityEngine.Camera.main.transform.position.x;
 			this.transform.position = thisLocation;
-			UnityEngine.Vector3 thisLocation_2 = this.transform.position;
-			thisLocation_2.y = UnityEngine.Camera.main.transform.position.y;
-			this.transform.position = thisLocation_2;
+			thisLocation = this.transform.position;
+			thisLocation.y = UnityEngine.Camera.main.transform.position.y;
+			this.transform.position = thisLocation;
 			if (!this.alphaMax)
 			{
 				// The halo fades in over camera x 224 to 230. Lerp clamps to exactly 1.3, so
@@ -76,20 +74,17 @@ public class BossEnvironment : UnityEngine.MonoBehaviour
 			}
 			// Earth x slides from -0.2 to -0.4 over camera x 218 to 250, then to -1 by x 260.
 			// Earth y moves from 0.0313 to -0.0313 over camera y 46.5 to 56.5.
-			float earthX = UnityEngine.Mathf.Lerp(-.2f, -.4f, (UnityEngine.Camera.main.transform.position.x - 218f) / 32);
 			UnityEngine.Vector3 earthLocation = this.earth.transform.localPosition;
-			earthLocation.x = earthX;
+			earthLocation.x = UnityEngine.Mathf.Lerp(-.2f, -.4f, (UnityEngine.Camera.main.transform.position.x - 218f) / 32);
 			this.earth.transform.localPosition = earthLocation;
-			float earthY = UnityEngine.Mathf.Lerp(.0313f, -.0313f, (UnityEngine.Camera.main.transform.position.y - 46.5f) / 10);
-			UnityEngine.Vector3 earthLocation_2 = this.earth.transform.localPosition;
-			earthLocation_2.y = earthY;
-			this.earth.transform.localPosition = earthLocation_2;
+			earthLocation = this.earth.transform.localPosition;
+			earthLocation.y = UnityEngine.Mathf.Lerp(.0313f, -.0313f, (UnityEngine.Camera.main.transform.position.y - 46.5f) / 10);
+			this.earth.transform.localPosition = earthLocation;
 			if (UnityEngine.Camera.main.transform.position.x > 250)
 			{
-				float earthX_2 = UnityEngine.Mathf.Lerp(-.4f, -1f, (UnityEngine.Camera.main.transform.position.x - 250) / 10);
-				UnityEngine.Vector3 earthLocation_3 = this.earth.transform.localPosition;
-				earthLocation_3.x = earthX_2;
-				this.earth.transform.localPosition = earthLocation_3;
+				earthLocation = this.earth.transform.localPosition;
+				earthLocation.x = UnityEngine.Mathf.Lerp(-.4f, -1f, (UnityEngine.Camera.main.transform.position.x - 250) / 10);
+				this.earth.transform.localPosition = earthLocation;
 			}
 		}
 	}

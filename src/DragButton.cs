@@ -55,16 +55,12 @@ public class DragButton : MonoBehaviour {
 			// second; the object closes in quickly without overshooting in one step.
 			float maxSpeed = 30;
 			
-			float tmp;
-			
-			tmp = (globalWorldPoint.x - mouseHitOffset.x - transform.position.x)*maxSpeed;
 			Vector2 curV = GetComponent<Rigidbody2D>().velocity;
-			curV.x = tmp;
+			curV.x = (globalWorldPoint.x - mouseHitOffset.x - transform.position.x)*maxSpeed;
 			GetComponent<Rigidbody2D>().velocity = curV;
 			
-			tmp = (globalWorldPoint.y - mouseHitOffset.y - transform.position.y)*maxSpeed;
 			curV = GetComponent<Rigidbody2D>().velocity;
-			curV.y = tmp;
+			curV.y = (globalWorldPoint.y - mouseHitOffset.y - transform.position.y)*maxSpeed;
 			GetComponent<Rigidbody2D>().velocity = curV;
 		}
 	}
@@ -76,8 +72,7 @@ public class DragButton : MonoBehaviour {
 		
 		print("Collided!!!");
 		if(mouseHitFlag) {
-			Vector2 tmpGWP;
-			tmpGWP = GetComponent<Renderer>().bounds.size;
+			Vector2 tmpGWP = GetComponent<Renderer>().bounds.size;
 			
 			if (colliderType == 1) {
 				// 9 is passed as the layer mask, a bit mask, not layer number 9. The move is

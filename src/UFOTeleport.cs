@@ -82,18 +82,14 @@ public class UFOTeleport : MonoBehaviour {
 				
 				levelColliders.gameObject.SetActive(true);
 				
-				float posX1 = 178.5f;
 				Vector3 framePosition = levelFrame.position;
-				framePosition.x = posX1;
-				float posY1 = 50;
-				framePosition.y = posY1;
+				framePosition.x = 178.5f;
+				framePosition.y = 50;
 				levelFrame.position = framePosition;
 				
-				float posX2 = 178.5f;
 				Vector3 collidersPosition = levelColliders.position;
-				collidersPosition.x = posX2;
-				float posY2 = 50;
-				collidersPosition.y = posY2;
+				collidersPosition.x = 178.5f;
+				collidersPosition.y = 50;
 				levelColliders.position = collidersPosition;
 				
 				GetComponent<AudioSource>().Stop();

@@ -34,8 +34,7 @@ public class UpdateHalo : MonoBehaviour
 		// ranges over 0.47 to 0.53, then alphaScale is applied.
 		float haloA = (startHaloAlpha+Mathf.Sin(wave)*amplitude)*alphaScale;
 		
-		Color c = new Color();
-		c = sr.color;
+		Color c = sr.color;
 		c.a = haloA;
 		sr.color = c;
 		
