@@ -199,7 +199,7 @@ public class AI : UnityEngine.MonoBehaviour
 		}
 	}
 	
-	public new virtual void OnGUI()
+	public virtual void OnGUI()
 	{
 		UnityEngine.Debug.DrawLine(this.head.transform.position, this.target.transform.position, UnityEngine.Color.red, .01f);
 	}

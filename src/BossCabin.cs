@@ -69,7 +69,7 @@ public class BossCabin : UnityEngine.MonoBehaviour
 		}
 	}
 	
-	public new virtual void LateUpdate()
+	public virtual void LateUpdate()
 	{
 	}
 	

@@ -18,7 +18,7 @@ public class BossEnvironment : UnityEngine.MonoBehaviour
 		this.haloSprite = this.halo.GetComponent<UpdateHalo>();
 	}
 	
-	public new virtual void LateUpdate()
+	public virtual void LateUpdate()
 	{
 		if (UnityEngine.Camera.main.transform.position.x > 218)
 		{
