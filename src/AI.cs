@@ -224,8 +224,4 @@ public class AI : UnityEngine.MonoBehaviour
 	{
 		this.head.velocity = UnityEngine.Vector2.zero;
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

@@ -53,8 +53,4 @@ public class AnimateAndDestroy : UnityEngine.MonoBehaviour
 			UnityEngine.Object.Destroy(this.gameObject);
 		}
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

@@ -76,8 +76,4 @@ public class BarrelExplosive : UnityEngine.MonoBehaviour
 		// still plays after Explode.
 		UnityEngine.Object.Destroy(this.gameObject);
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

@@ -66,8 +66,4 @@ public class BlockAI : UnityEngine.MonoBehaviour
 		// A collision cancels returning only until the next Update finds speed below 1.
 		this.backFlag = false;
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

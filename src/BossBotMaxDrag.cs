@@ -61,8 +61,4 @@ public class BossBotMaxDrag : UnityEngine.MonoBehaviour
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, tf);
 		}
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

@@ -194,8 +194,4 @@ public class BossCabin : UnityEngine.MonoBehaviour
 		stickmanColor.ChangeColor(robot.transform, new UnityEngine.Color32(153, 123, 45, 255));
 		return stickman;
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

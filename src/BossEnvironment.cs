@@ -88,8 +88,4 @@ public class BossEnvironment : UnityEngine.MonoBehaviour
 			}
 		}
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

@@ -17,6 +17,4 @@ public class SetJointPosition : MonoBehaviour{
 		float localY = parentSR.sprite.bounds.size.y/2 - parentSR.sprite.bounds.size.x/2;
 		pos = transform.localPosition; pos.y = localY; transform.localPosition = pos;
 	}
-
-	public void Main(){}
 }

@@ -10,6 +10,4 @@ public class TestBounds : MonoBehaviour{
 		// Logs the world-space left edge every frame.
 		print(GetComponent<Renderer>().bounds.min.x);
 	}
-
-	public void Main(){}
 }

@@ -18,6 +18,4 @@ public class TestCollision : MonoBehaviour{
     public virtual void Update(){
 
     }
-
-	public void Main(){}
 }

@@ -13,6 +13,4 @@ public class TestVelocity : MonoBehaviour{
     public virtual void Start() => cnt++;
 
     public virtual void Update() => check = cnt;
-
-	public void Main(){}
 }

@@ -21,6 +21,4 @@ public class TestVibration : MonoBehaviour{
 		// Cleared every frame, so each click vibrates once.
 		vibFlag = false;
 	}
-
-	public void Main(){}
 }

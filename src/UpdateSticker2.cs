@@ -36,6 +36,4 @@ public class UpdateSticker2 : MonoBehaviour{
 			Destroy(gameObject);
 		}
 	}
-
-	public void Main(){}
 }

@@ -36,6 +36,4 @@ public class UpdateStoryButton : MonoBehaviour{
 			}
 		}
 	}
-
-	public void Main(){}
 }

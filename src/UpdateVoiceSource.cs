@@ -11,6 +11,4 @@ public class UpdateVoiceSource : MonoBehaviour{
 	/// </summary>
 	public virtual void Update(){
 	}
-
-	public void Main(){}
 }

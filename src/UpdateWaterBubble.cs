@@ -25,6 +25,4 @@ public class UpdateWaterBubble : MonoBehaviour{
             Destroy(gameObject);
         }
 	}
-
-	public void Main(){}
 }

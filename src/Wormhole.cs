@@ -57,6 +57,4 @@ public class Wormhole : MonoBehaviour{
         wormhole1.Rotate(new Vector3(0, 0, rotationSpeed * 2f));
         wormhole2.Rotate(new Vector3(0, 0, rotationSpeed * 4f));
 	}
-
-	public void Main(){}
 }
