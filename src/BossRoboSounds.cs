@@ -14,32 +14,32 @@ public class BossRoboSounds : MonoBehaviour {
     }
 
     public void Update() {
-        float tempMagnitude = 0;
+        float maxMagnitude = 0;
         foreach (Rigidbody2D hand in hands)
-            if (hand.velocity.magnitude > tempMagnitude)
-                tempMagnitude = hand.velocity.magnitude;
-        if (tempMagnitude > 5 && !handsSound.isPlaying)
+            if (hand.velocity.magnitude > maxMagnitude)
+                maxMagnitude = hand.velocity.magnitude;
+        if (maxMagnitude > 5 && !handsSound.isPlaying)
             handsSound.Play();
-        if (tempMagnitude < 5 && handsSound.isPlaying)
+        if (maxMagnitude < 5 && handsSound.isPlaying)
             handsSound.Stop();
         // The lerp parameter is clamped, so pitch stays 0.7 up to speed 5 and reaches 1 at speed
         // 10; speed 7.5 gives 0.85.
-        handsSound.pitch = Mathf.Lerp(0.7f, 1f, (tempMagnitude-5f) / (10f-5f));
+        handsSound.pitch = Mathf.Lerp(0.7f, 1f, (maxMagnitude-5f) / (10f-5f));
         handsSound.volume = 0.15f * Globals.loudSound;
 
-        tempMagnitude = 0;
+        maxMagnitude = 0;
         // Only positive angular velocity counts, since the maximum starts at zero; legs spinning
         // the other way leave it at zero.
         foreach (Rigidbody2D leg in legs)
-            if (leg.angularVelocity > tempMagnitude)
-                tempMagnitude = leg.angularVelocity;
+            if (leg.angularVelocity > maxMagnitude)
+                maxMagnitude = leg.angularVelocity;
         // Starting at 30 but stopping below 15 keeps the sound from flickering on and off near one
         // threshold.
-        if (tempMagnitude > 30 && !legsSound.isPlaying)
+        if (maxMagnitude > 30 && !legsSound.isPlaying)
             legsSound.Play();
-        if (tempMagnitude < 15 && legsSound.isPlaying)
+        if (maxMagnitude < 15 && legsSound.isPlaying)
             legsSound.Stop();
-        legsSound.pitch = Mathf.Lerp(0.5f, 0.8f, (tempMagnitude- 30) / (80-30f));
+        legsSound.pitch = Mathf.Lerp(0.5f, 0.8f, (maxMagnitude- 30) / (80-30f));
         legsSound.volume = 0.15f * Globals.loudSound;
     }
 

@@ -20,11 +20,11 @@ public class CameraLerpToButton : MonoBehaviour {
         // The lerp parameter is clamped, so the camera reaches the target after 2 seconds and then
         // holds there.
         Camera.main.transform.position = Vector2.Lerp(startPos, targetPos, (Time.time - timer) / 2.0f);
-        Vector3 pom = Camera.main.transform.position;
+        Vector3 position = Camera.main.transform.position;
         // Assigning a Vector2 zeroes z, so the camera is moved back to -10 to keep the scene in
         // front of it.
-        pom.z = -10;
-        Camera.main.transform.position = pom;
+        position.z = -10;
+        Camera.main.transform.position = position;
         Camera.main.orthographicSize = Mathf.Lerp(startFov, targetFov, (Time.time - timer) / 2.0f);
     }
 }

@@ -16,7 +16,7 @@ public class DragButton : MonoBehaviour {
 	private SpriteRenderer spriteRendererComp;
 	
 	/// <summary>
-	/// Never assigned in the shown code, so it stays 0 and only the circle branch runs.
+	/// Never assigned, so it stays 0 and only the circle branch runs.
 	/// </summary>
 	private int colliderType; // 0 - CircleCollider, 1 - BoxCollider
 	
@@ -25,16 +25,16 @@ public class DragButton : MonoBehaviour {
 		mousePoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0.0f);
 		globalWorldPoint = cam.ScreenToWorldPoint(mousePoint);
 		
-		float tmpX = transform.localScale.x;
-		float tmpY = transform.localScale.y;
+		float scaleX = transform.localScale.x;
+		float scaleY = transform.localScale.y;
 		
 		if (Input.GetMouseButtonDown(0)) {
 			// Grab test uses localScale as the size, so it matches the sprite only when one unit
 			// of scale equals one world unit. Points exactly on an edge do not grab.
-			if (!(globalWorldPoint.x <= transform.position.x - tmpX/2) &&
-				!(globalWorldPoint.x >= transform.position.x + tmpX/2) &&
-				!(globalWorldPoint.y <= transform.position.y - tmpY/2) &&
-				!(globalWorldPoint.y >= transform.position.y + tmpY/2)
+			if (!(globalWorldPoint.x <= transform.position.x - scaleX/2) &&
+				!(globalWorldPoint.x >= transform.position.x + scaleX/2) &&
+				!(globalWorldPoint.y <= transform.position.y - scaleY/2) &&
+				!(globalWorldPoint.y >= transform.position.y + scaleY/2)
 			) {
 				
 				GetComponent<Rigidbody2D>().isKinematic = false; // без этой строки ошибка - слишком близко к границе GUARDL_VELOCITY
@@ -72,14 +72,14 @@ public class DragButton : MonoBehaviour {
 		
 		print("Collided!!!");
 		if(mouseHitFlag) {
-			Vector2 tmpGWP = GetComponent<Renderer>().bounds.size;
+			Vector2 boundsSize = GetComponent<Renderer>().bounds.size;
 			
 			if (colliderType == 1) {
 				// 9 is passed as the layer mask, a bit mask, not layer number 9. The move is
 				// refused if anything on the masked layers overlaps the target box.
 				if(!Physics2D.OverlapArea(
-					new Vector2(globalWorldPoint.x - mouseHitOffset.x - tmpGWP.x/2, globalWorldPoint.y - mouseHitOffset.y - tmpGWP.y/2), 
-					new Vector2(globalWorldPoint.x - mouseHitOffset.x + tmpGWP.x/2, globalWorldPoint.y - mouseHitOffset.y + tmpGWP.y/2),
+					new Vector2(globalWorldPoint.x - mouseHitOffset.x - boundsSize.x/2, globalWorldPoint.y - mouseHitOffset.y - boundsSize.y/2), 
+					new Vector2(globalWorldPoint.x - mouseHitOffset.x + boundsSize.x/2, globalWorldPoint.y - mouseHitOffset.y + boundsSize.y/2),
 					9)
 				) {
 					Vector3 pos = transform.position;
@@ -91,20 +91,20 @@ public class DragButton : MonoBehaviour {
 				} else {
 					// Outlines the blocked target box in the scene view only.
 					Debug.DrawLine(
-						new Vector3(globalWorldPoint.x - mouseHitOffset.x - tmpGWP.x/2, globalWorldPoint.y - mouseHitOffset.y - tmpGWP.y/2, 0),
-						new Vector3(globalWorldPoint.x - mouseHitOffset.x - tmpGWP.x/2, globalWorldPoint.y - mouseHitOffset.y + tmpGWP.y/2, 0)
+						new Vector3(globalWorldPoint.x - mouseHitOffset.x - boundsSize.x/2, globalWorldPoint.y - mouseHitOffset.y - boundsSize.y/2, 0),
+						new Vector3(globalWorldPoint.x - mouseHitOffset.x - boundsSize.x/2, globalWorldPoint.y - mouseHitOffset.y + boundsSize.y/2, 0)
 					);
 					Debug.DrawLine(
-						new Vector3(globalWorldPoint.x - mouseHitOffset.x + tmpGWP.x/2, globalWorldPoint.y - mouseHitOffset.y - tmpGWP.y/2, 0),
-						new Vector3(globalWorldPoint.x - mouseHitOffset.x + tmpGWP.x/2, globalWorldPoint.y - mouseHitOffset.y + tmpGWP.y/2, 0)
+						new Vector3(globalWorldPoint.x - mouseHitOffset.x + boundsSize.x/2, globalWorldPoint.y - mouseHitOffset.y - boundsSize.y/2, 0),
+						new Vector3(globalWorldPoint.x - mouseHitOffset.x + boundsSize.x/2, globalWorldPoint.y - mouseHitOffset.y + boundsSize.y/2, 0)
 					);
 					Debug.DrawLine(
-						new Vector3(globalWorldPoint.x - mouseHitOffset.x - tmpGWP.x/2, globalWorldPoint.y - mouseHitOffset.y - tmpGWP.y/2, 0),
-						new Vector3(globalWorldPoint.x - mouseHitOffset.x + tmpGWP.x/2, globalWorldPoint.y - mouseHitOffset.y - tmpGWP.y/2, 0)
+						new Vector3(globalWorldPoint.x - mouseHitOffset.x - boundsSize.x/2, globalWorldPoint.y - mouseHitOffset.y - boundsSize.y/2, 0),
+						new Vector3(globalWorldPoint.x - mouseHitOffset.x + boundsSize.x/2, globalWorldPoint.y - mouseHitOffset.y - boundsSize.y/2, 0)
 					);
 					Debug.DrawLine(
-						new Vector3(globalWorldPoint.x - mouseHitOffset.x - tmpGWP.x/2, globalWorldPoint.y - mouseHitOffset.y + tmpGWP.y/2, 0),
-						new Vector3(globalWorldPoint.x - mouseHitOffset.x + tmpGWP.x/2, globalWorldPoint.y - mouseHitOffset.y + tmpGWP.y/2, 0)
+						new Vector3(globalWorldPoint.x - mouseHitOffset.x - boundsSize.x/2, globalWorldPoint.y - mouseHitOffset.y + boundsSize.y/2, 0),
+						new Vector3(globalWorldPoint.x - mouseHitOffset.x + boundsSize.x/2, globalWorldPoint.y - mouseHitOffset.y + boundsSize.y/2, 0)
 					);
 				}
 			}

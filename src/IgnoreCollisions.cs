@@ -15,12 +15,12 @@ public class IgnoreCollisions : MonoBehaviour {
 	/// so cost grows roughly with the cube of the object count on deep trees.
 	/// </summary>
 	public void DisableCollision (Transform root) {
-		foreach(Transform tmp1 in root) {
-			foreach(Transform tmp2 in GetComponentsInChildren(typeof(Transform))) {
-				if (tmp1.GetComponent<Collider2D>() && tmp2.GetComponent<Collider2D>())
-					Physics2D.IgnoreCollision(tmp1.GetComponent<Collider2D>(), tmp2.GetComponent<Collider2D>());
+		foreach(Transform child in root) {
+			foreach(Transform part in GetComponentsInChildren(typeof(Transform))) {
+				if (child.GetComponent<Collider2D>() && part.GetComponent<Collider2D>())
+					Physics2D.IgnoreCollision(child.GetComponent<Collider2D>(), part.GetComponent<Collider2D>());
 			}
-			DisableCollision(tmp1);
+			DisableCollision(child);
 		}
 	}
 }

@@ -15,14 +15,14 @@ public class RateInit : MonoBehaviour {
 		if(!PlayerPrefs.HasKey("rateCounter"))
 			Sys.SaveInt("rateCounter", 0);
 		
-		int tmpNum = Sys.LoadInt("rateCounter");
+		int counter = Sys.LoadInt("rateCounter");
 		
 		// A negative counter stops counting; setting it below zero is how counting is switched
 		// off.
-		if(tmpNum > -1) {
-			tmpNum++;
+		if(counter > -1) {
+			counter++;
 			
-			Sys.SaveInt("rateCounter", tmpNum);
+			Sys.SaveInt("rateCounter", counter);
 		}
 	}
 	public void Update () {

@@ -6,9 +6,9 @@ public class Sys : MonoBehaviour {
 	
 	//---------------------- СОХРАНЕНИЕ ---------------------------
 	
-	public static void SaveBool(string keyName, bool num) {
+	public static void SaveBool(string keyName, bool value) {
 		int tmpNum = 1;
-		if(!num)
+		if(!value)
 			tmpNum = 0;
 		PlayerPrefs.SetInt(keyName, tmpNum);
 	}
@@ -73,9 +73,9 @@ public class Sys : MonoBehaviour {
 	/// <summary>
 	/// Mirrors IntToBool: any nonzero value counts as true.
 	/// </summary>
-	public static int BoolToInt(bool num) {
+	public static int BoolToInt(bool value) {
 		int b = 1;
-		if(!num)
+		if(!value)
 			b = 0;
 		return b;
 	}

@@ -97,13 +97,13 @@ public class UpdateCamera : MonoBehaviour {
 			// Only the horizontal edges are kept inside levelLF and levelRT. The right check runs
 			// last, so it wins when the view is wider than the level.
 			if (camCameraLF < Globals.levelLF) {
-				float orthoSizeX = Mathf.Abs(camCameraLF - Globals.levelLF);
-				transform.position = new Vector3(transform.position.x + orthoSizeX, transform.position.y, transform.position.z);
+				float overflowLF = Mathf.Abs(camCameraLF - Globals.levelLF);
+				transform.position = new Vector3(transform.position.x + overflowLF, transform.position.y, transform.position.z);
 			}
 			
 			if (camCameraRT > Globals.levelRT) {
-				float orthoSizeY = Mathf.Abs(camCameraRT - Globals.levelRT);
-				transform.position = new Vector3(transform.position.x - orthoSizeY, transform.position.y, transform.position.z);
+				float overflowRT = Mathf.Abs(camCameraRT - Globals.levelRT);
+				transform.position = new Vector3(transform.position.x - overflowRT, transform.position.y, transform.position.z);
 			}
 		}
 		
@@ -140,13 +140,13 @@ public class UpdateCamera : MonoBehaviour {
 			float camCameraDW = GetComponent<Camera>().ScreenToWorldPoint(new Vector3(0, 0, 0)).y;
 			
 			if (camCameraLF < Globals.levelLF) {
-				float orthoSizeX = Mathf.Abs(camCameraLF - Globals.levelLF);
-				transform.position = new Vector3(transform.position.x + orthoSizeX, transform.position.y, transform.position.z);
+				float overflowLF = Mathf.Abs(camCameraLF - Globals.levelLF);
+				transform.position = new Vector3(transform.position.x + overflowLF, transform.position.y, transform.position.z);
 			}
 			
 			if (camCameraRT > Globals.levelRT) {
-				float orthoSizeY = Mathf.Abs(camCameraRT - Globals.levelRT);
-				transform.position = new Vector3(transform.position.x - orthoSizeY, transform.position.y, transform.position.z);
+				float overflowRT = Mathf.Abs(camCameraRT - Globals.levelRT);
+				transform.position = new Vector3(transform.position.x - overflowRT, transform.position.y, transform.position.z);
 			}
 		}
 	}
