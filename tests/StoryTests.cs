@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Jobs 20-27: the story mode and the boss.
+// The story mode and the boss.
 public class StoryTests : EngineTest {
 	static T Add<T>(string name, float x = 0, float y = 0, Transform parent = null) where T : Component {
 		GameObject go = new GameObject(name) { transform = { position = new Vector3(x, y, 0), parent = parent } };
